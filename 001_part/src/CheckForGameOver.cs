@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Ends the run by reloading the level once contact has lasted TimeToGameOver seconds in total.
+/// </summary>
+public class CheckForGameOver : MonoBehaviour {
+
+	public float CollisionDuration = 0;		//Accumulator for time since accident
+	public float TimeToGameOver = 5.0f;	//Timeout threshold for the player's poor driving
+	public bool IsGameOver = false; 		//Flag for controlling the impending game over sequence
+
+	void  OnCollisionStay ( Collision collision  ){
+		//On the collision of car with the embankment add up the time until it reaches the threshhold of the game over
+		CollisionDuration += Time.deltaTime;
+		
+		if (CollisionDuration >= TimeToGameOver) {
+            // Reload the current level
+            Application.LoadLevel(Application.loadedLevel);
+
+            // Game over flag to prevent further score accountancy and other undesired behaviour
+            IsGameOver = true;
+            Debug.Log("GameOver!");
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections.Generic;           // Enables the use of Lists.
+
+//JavaScript can't access Generic (C#) collections
+using Boo.Lang;
+
+[System.Serializable]
+public class weightShift : MonoBehaviour {
+	Rigidbody2D rb;
+	float iphoney;
+	public void Start () {
+	rb = (Rigidbody2D)GetComponent("Rigidbody2D");
+	}
+	
+	public void Update () {
+		
+		
+		
+			// Tilt steering works only while the tractor is off the ground.
+			if(bgManager.og == false){
+			
+
+			iphoney = Input.acceleration.x;
+			// Left and Right movement
+			if(-0.1f<iphoney && iphoney<0.1f){ return;}
+	
+			
+		// Torque is -100 times the tilt, so a tilt of 0.5 gives -50.
+		rb.AddTorque(iphoney*-100);
+				
+	
+				}
+		
+	
+	
+	
+}
+}
