@@ -1,6 +1,9 @@
 [System.Serializable]
 public partial class bgManager : UnityEngine.MonoBehaviour
 {
+    public float hvar;
+    public UnityEngine.GameObject cam;
+    public static bool og;
     public bgManager() {}
     public virtual void Start()
     {
