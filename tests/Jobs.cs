@@ -397,8 +397,7 @@ public class Jobs : Play
         Assert.Equal("BANNER BOTTOM_CENTER", Admob.Instance().banners["defaultBanner"]);
         Assert.False(Controller.fbInterads_script.isLoaded);
 
-        Engine.Reset();
-        Scenes.Register();
+        Clean();
         Inspector(0, () => { var c = Controller; c.isSmartBanner = c.bannerOnTop = c.useFbInter = c.useFbRV = true; });
         Start("menu");
         Assert.Equal("SMART_BANNER TOP_CENTER", Admob.Instance().banners["defaultBanner"]);

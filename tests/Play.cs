@@ -9,7 +9,9 @@ using Xunit;
 /// <summary>Starts each test from a clean engine with the example's scenes; time goes by frames only.</summary>
 public abstract class Play
 {
-    protected Play() { Engine.Reset(); Scenes.Register(); }
+    protected Play() => Clean();
+
+    protected static void Clean() { Engine.Reset(); Scenes.Register(); }
 
     protected static void Start(string scene) { Engine.Load(scene); Engine.Step(); }
     /// <summary>The race reached from the menu, so that the ads object comes along.</summary>
