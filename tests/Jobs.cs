@@ -184,11 +184,15 @@ public class Jobs : Play
     public void J10_PauseResumeRestartAndMenu()
     {
         Race();
+        C<Rigidbody2D>("Body2D").velocity = new Vector2(20, 0);
+        Frames(1);
         Tap(640, 50);
         Assert.Equal(0, Time.timeScale);
+        var best = PlayerPrefs.GetFloat("bestdistance");
         Frames(1);
         Assert.True(Drew("pauseBg"));
         Frames(125); // the ad popup hides the HUD for 2 s
+        Assert.Equal(best, PlayerPrefs.GetFloat("bestdistance")); // no distance while paused
         Assert.Equal(1, Logged("1tttt"));
         Tap(780, 440);
         Assert.Equal(1, Time.timeScale);

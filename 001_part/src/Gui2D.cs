@@ -37,7 +37,8 @@ public class Gui2D : MonoBehaviour {
         meriSpeed = Move2D.CurrentSpeed / 2;
         // Adds per frame, so distance depends on frame rate; at 100 km/h shown, 60 frames add 0.04
         // km.
-        dis += meriSpeed / 150000f;
+        if (!isgp)
+            dis += meriSpeed / 150000f;
 
         if (meriSpeed > topSpeed)
         {
