@@ -18,16 +18,13 @@ public class CarSoundController : MonoBehaviour {
 	}
 	
 	void  FixedUpdate (){
-		// Comparing against a true local is the same as testing the flag itself.
-		var _CarMoveLeft = true;
-		
 		//Additionally test if the car turns the steering wheel
-		if (Move.CarMoveLeft == _CarMoveLeft) {
+		if (Move.CarMoveLeft) {
             // Increase the pitch
             if (GetComponent<AudioSource>().pitch < MaxPitch)
                 GetComponent<AudioSource>().pitch = GetComponent<AudioSource>().pitch + Time.deltaTime / TimeToIncrease;
         }
-        else if (Move.CarMoveRight == _CarMoveLeft) {
+        else if (Move.CarMoveRight) {
             // Increase the pitch
             if (GetComponent<AudioSource>().pitch < MaxPitch)
                 GetComponent<AudioSource>().pitch = GetComponent<AudioSource>().pitch + Time.deltaTime / TimeToIncrease;

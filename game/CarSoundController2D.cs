@@ -17,16 +17,13 @@ public class CarSoundController2D : MonoBehaviour {
 	}
 	
 	void  FixedUpdate (){
-		// Comparing against a true local is the same as testing the flag itself.
-		var _CarMoveLeft = true;
-		
 		//Additionally test if the car turns the steering wheel
-		if (Move2D.CarMoveLeft == _CarMoveLeft) {
+		if (Move2D.CarMoveLeft) {
             // Increase the pitch
             if (GetComponent<AudioSource>().pitch < MaxPitch)
                 GetComponent<AudioSource>().pitch = GetComponent<AudioSource>().pitch + Time.deltaTime / TimeToIncrease;
         }
-        else if (Move2D.CarMoveRight == _CarMoveLeft) {
+        else if (Move2D.CarMoveRight) {
             // Increase the pitch
             if (GetComponent<AudioSource>().pitch < MaxPitch)
                 GetComponent<AudioSource>().pitch = GetComponent<AudioSource>().pitch + Time.deltaTime / TimeToIncrease;

@@ -26,9 +26,7 @@ public class Gui : MonoBehaviour {
 		TouchButtonsEnabledGlobal = TouchButtonsEnabledLocal;
     }
 	void  OnGUI () {
-		var _GuiEnabled = true;
-		
-        if (GuiEnabled == _GuiEnabled) {
+        if (GuiEnabled) {
             GUI.Box(new Rect(40, 40, 160, 60), "Statistics");
             GUI.Label(new Rect(50, 60, Screen.width, Screen.height), "Current speed: " + Move.CurrentSpeed + " Km/h");
 			
@@ -41,10 +39,7 @@ public class Gui : MonoBehaviour {
         }
 		
 		// Only draw on screen if we've enabled TouchButtonsEnabled
-		var _TouchButtonsEnabledLocal = true;
-		
-        // Comparing against a true local is the same as testing the flag itself.
-        if(TouchButtonsEnabledLocal == _TouchButtonsEnabledLocal) {
+        if(TouchButtonsEnabledLocal) {
             //  Check if the button assets are assigned
             if (LeftBtnTexture == null || RightBtnTexture == null || HandbrakeBtnTexture == null || FlipBtnTexture == null || ResetBtnTexture == null) {
                 Debug.LogError("Please assign all button textures in the inspector!");

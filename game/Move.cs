@@ -81,8 +81,6 @@ public class Move : MonoBehaviour {
 	}
 	
 	void  FixedUpdate (){
-		var _UserControlled = true;
-				
 		// Order matters: velocity is computed before input so handbrake freezing and flip act on
 		// the same step's state.
 		CalculateVelocity();
@@ -90,7 +88,7 @@ public class Move : MonoBehaviour {
 		GetCurrentspeed();
 		
 		//Calculate velocity and apply physics on wheels
-		if (UserControlled == _UserControlled) {
+		if (UserControlled) {
             for (var i = 0; i <= Wheels.Length - 1; i++)
                 Wheels[i].GetComponent<Rigidbody>().AddTorque(Vector3.back * (Velocity / WheelRadius[i]) * 10);
         }
@@ -98,10 +96,8 @@ public class Move : MonoBehaviour {
 	
 	void  Update (){
 		//Smoke force based on wheel velocity
-		var _YVelocity = Velocity * 20;
-		
 		Vector3 _Force = SmokeEmmiter.force;
-		_Force.y = _YVelocity;
+		_Force.y = Velocity * 20;
 		SmokeEmmiter.force = _Force;
 	}
 	
@@ -123,10 +119,8 @@ public class Move : MonoBehaviour {
     }
 	
 	public void  CalculateVelocity (){
-		var _TouchButtonsEnabledGlobal = true;
-		
 		// The flag is mirrored from Gui each frame, so this branch follows the touch toggle.
-		if (Gui.TouchButtonsEnabledGlobal == _TouchButtonsEnabledGlobal) {
+		if (Gui.TouchButtonsEnabledGlobal) {
 			//This is where we calculate velocity speed based on acceleration and additionally multiply by 10
 			//due to the Rigidbody.AddTorque needing more than 1 to work correctly in some situations.
 			CurrentVelocity = Acceleration * InputGetAxis("Horizontal") * Time.deltaTime * 10;
@@ -155,10 +149,8 @@ public class Move : MonoBehaviour {
 	}
 	
 	public void  GetUserInput (){
-		var _CarHandbrake = true;
-		
 		// Holding Space or the touch handbrake freezes wheel rotation, which locks the wheels.
-		if (Input.GetKey(KeyCode.Space) || CarHandbrake == _CarHandbrake) {
+		if (Input.GetKey(KeyCode.Space) || CarHandbrake) {
             for (var i = 0; i <= Wheels.Length - 1; i++)
                 Wheels[i].GetComponent<Rigidbody>().GetComponent<Rigidbody>().freezeRotation = true;
         } else {
@@ -174,10 +166,8 @@ public class Move : MonoBehaviour {
 		if (Input.GetKey(KeyCode.R))
             Application.LoadLevel(Application.loadedLevel);
 			
-		var _CarFlip = true;
-		
 		// Runs every physics step while held, so the car rises 0.2 units per step.
-		if (Input.GetKey(KeyCode.Z) || CarFlip == _CarFlip)
+		if (Input.GetKey(KeyCode.Z) || CarFlip)
             FlipCar();
 	}
 	

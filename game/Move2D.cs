@@ -75,14 +75,12 @@ public class Move2D : MonoBehaviour {
 	}
 	
 	void  FixedUpdate (){
-		var _UserControlled = true;
-				
 		CalculateVelocity();
 		GetUserInput();
 		GetCurrentspeed();
 		
 		//Calculate velocity and apply physics on wheels
-		if (UserControlled == _UserControlled) {
+		if (UserControlled) {
             for (var i = 0; i <= Wheels.Length - 1; i++)
                 Wheels[i].GetComponent<Rigidbody2D>().AddTorque(-0.2f * (Velocity / WheelRadius[i]) * 10);
         }
@@ -90,10 +88,8 @@ public class Move2D : MonoBehaviour {
 	
 	void  Update (){
 		//Smoke force based on wheel velocity
-		var _YVelocity = Velocity * 20;
-		
 		Vector3 _Force = SmokeEmmiter.force;
-		_Force.y = _YVelocity;
+		_Force.y = Velocity * 20;
 		SmokeEmmiter.force = _Force;
 	}
 	
@@ -115,10 +111,8 @@ public class Move2D : MonoBehaviour {
     }
 	
 	public void  CalculateVelocity (){
-		var _TouchButtonsEnabledGlobal = true;
-		
 		// Gui2D forces this flag true every frame, so this is the path normally taken.
-		if (Gui2D.TouchButtonsEnabledGlobal == _TouchButtonsEnabledGlobal) {
+		if (Gui2D.TouchButtonsEnabledGlobal) {
 			//This is where we calculate velocity speed based on acceleration and additionally multiply by 10
 			//due to the Rigidbody.AddTorque needing more than 1 to work correctly in some situations.
 			CurrentVelocity = Acceleration * InputGetAxis("Horizontal") * Time.deltaTime * 10;
@@ -146,10 +140,8 @@ public class Move2D : MonoBehaviour {
 	}
 	
 	public void  GetUserInput (){
-		var _CarHandbrake = true;
-		
 		// fixedAngle stops the wheels from rotating, which acts as the handbrake.
-		if (Input.GetKey(KeyCode.Space) || CarHandbrake == _CarHandbrake) {
+		if (Input.GetKey(KeyCode.Space) || CarHandbrake) {
             for (var i = 0; i <= Wheels.Length - 1; i++)
                 Wheels[i].GetComponent<Rigidbody2D>().fixedAngle = true;
         } else {
@@ -165,11 +157,9 @@ public class Move2D : MonoBehaviour {
 		if (Input.GetKey(KeyCode.R))
             Application.LoadLevel(Application.loadedLevel);
 			
-		var _CarFlip = true;
-		
 		// Repeats each physics step while held, lifting 0.2 units per step; no rotation is reset
 		// in 2D.
-		if (Input.GetKey(KeyCode.Z) || CarFlip == _CarFlip)
+		if (Input.GetKey(KeyCode.Z) || CarFlip)
             FlipCar();
 	}
 	

@@ -30,12 +30,8 @@ public partial class bgManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void LateUpdate()
     {
-        float x;
-        UnityEngine.Vector3 pos;
-        x = cam.transform.position.x;
-        UnityEngine.Vector3 p = transform.position;
-        pos = p;
-        pos.x = x;
+        UnityEngine.Vector3 pos = transform.position;
+        pos.x = cam.transform.position.x;
         transform.position = pos;
     }
 
