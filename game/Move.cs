@@ -50,7 +50,7 @@ public class Move : MonoBehaviour {
 	//Cache the radiuses of wheels and create our float[] to correspond with Wheels[]
 	void  Awake (){
 	    // Awake runs before Start, so Smoke must already be assigned here or this throws.
-	    SmokeEmmiter = (ParticleAnimator)Smoke.GetComponent(typeof(ParticleAnimator));
+	    SmokeEmmiter = Smoke.GetComponent<ParticleAnimator>();
 	
 		// Overwrites any inspector values; radii are filled in Start.
 		WheelRadius = new float[Wheels.Length];
@@ -152,13 +152,13 @@ public class Move : MonoBehaviour {
 		// Holding Space or the touch handbrake freezes wheel rotation, which locks the wheels.
 		if (Input.GetKey(KeyCode.Space) || CarHandbrake) {
             for (var i = 0; i <= Wheels.Length - 1; i++)
-                Wheels[i].GetComponent<Rigidbody>().GetComponent<Rigidbody>().freezeRotation = true;
+                Wheels[i].GetComponent<Rigidbody>().freezeRotation = true;
         } else {
             // Clears the flag so a held touch button must set it again each frame.
             CarHandbrake = false;
 			
             for (var i = 0; i <= Wheels.Length - 1; i++)
-                Wheels[i].GetComponent<Rigidbody>().GetComponent<Rigidbody>().freezeRotation = false;
+                Wheels[i].GetComponent<Rigidbody>().freezeRotation = false;
         }
 		
 		//We add more default behaviour to this script by the inputs of pressing R and Z buttons. R button reloads the level (useful for reseting the runaway car), while Z buttons is simple flip car over our car falls upside down to 0,2 units above the floor where it was.

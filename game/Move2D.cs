@@ -46,7 +46,7 @@ public class Move2D : MonoBehaviour {
 	//Cache the radiuses of wheels and create our float[] to correspond with Wheels[]
 	void  Awake (){
 	    // Awake runs before Start, so Smoke must already be assigned here or this throws.
-	    SmokeEmmiter = (ParticleAnimator)Smoke.GetComponent(typeof(ParticleAnimator));
+	    SmokeEmmiter = Smoke.GetComponent<ParticleAnimator>();
 	
 		WheelRadius = new float[Wheels.Length];
 	}

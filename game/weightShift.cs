@@ -9,7 +9,7 @@ public class weightShift : MonoBehaviour {
 	Rigidbody2D rb;
 	float iphoney;
 	public void Start () {
-	rb = (Rigidbody2D)GetComponent("Rigidbody2D");
+	rb = GetComponent<Rigidbody2D>();
 	}
 	
 	public void Update () {
