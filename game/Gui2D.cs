@@ -14,7 +14,7 @@ public class Gui2D : MonoBehaviour {
     public GameObject ads;
 
     public static bool TouchButtonsEnabledGlobal;
-    private bool isgp, isgo;
+    private bool isPaused, isGameOver;
 
     private int meriSpeed, topSpeed;
     private float dis, bdis;
@@ -37,7 +37,7 @@ public class Gui2D : MonoBehaviour {
         meriSpeed = Move2D.CurrentSpeed / 2;
         // Adds per frame, so distance depends on frame rate; at 100 km/h shown, 60 frames add 0.04
         // km.
-        if (!isgp)
+        if (!isPaused)
             dis += meriSpeed / 150000f;
 
         if (meriSpeed > topSpeed)
@@ -53,12 +53,12 @@ public class Gui2D : MonoBehaviour {
         }
 
         // Escape is ignored after game over so the pause state cannot hide that screen.
-        if (Input.GetKeyUp(KeyCode.Escape) && !isgo)
+        if (Input.GetKeyUp(KeyCode.Escape) && !isGameOver)
         {
-            if (isgp)
+            if (isPaused)
             {
                 Time.timeScale = 1;
-                isgp = false;
+                isPaused = false;
                 adsCalling = false;
             }
             else
@@ -66,7 +66,7 @@ public class Gui2D : MonoBehaviour {
                 // Pausing by timeScale 0 also stops FixedUpdate and Time.deltaTime, so driving and
                 // distance freeze.
                 Time.timeScale = 0;
-                isgp = true;
+                isPaused = true;
             }
 
         }
@@ -78,7 +78,7 @@ public class Gui2D : MonoBehaviour {
     /// </summary>
     public void gover()
     {
-        isgo = true;
+        isGameOver = true;
         if (!isads)
         {
             isads = true;
@@ -104,7 +104,7 @@ public class Gui2D : MonoBehaviour {
         // Every Rect below is in 1280x800 units; for a 640x400 screen both scales are 0.5.
         GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(scale_x, scale_y, 1));
 
-        if (isgo)
+        if (isGameOver)
         {
             GUI.DrawTexture(new Rect(348, 230, 584, 340), goBg);
             GUI.Label(new Rect(348, 350, 584, 50), "Distance Covered: " + dis.ToString("F1") + " Km", goStyle);
@@ -115,7 +115,7 @@ public class Gui2D : MonoBehaviour {
             if (GUI.Button(new Rect(670, 430, 100, 100), "", restartBtn))
                 Application.LoadLevel(Application.loadedLevelName);
         }
-        else if (isgp)
+        else if (isPaused)
         {
             GUI.DrawTexture(new Rect(345, 268, 590, 264), pauseBg);
             // Sends the ad message once per pause; the flag is cleared on resume.
@@ -134,7 +134,7 @@ public class Gui2D : MonoBehaviour {
             if (GUI.Button(new Rect(730, 390, 100, 100), "", resumeBtn))
             {
                 Time.timeScale = 1;
-                isgp = false;
+                isPaused = false;
                 adsCalling = false;
             }
         }
@@ -144,7 +144,7 @@ public class Gui2D : MonoBehaviour {
             if (GUI.Button(new Rect(605, 15, 70, 70), "", pauseBtn))
             {
                 Time.timeScale = 0;
-                isgp = true;
+                isPaused = true;
             }
             //Speed showing
             GUI.Label(new Rect(15, 0, 300, 50), "Current Speed: " + meriSpeed + " Km/h", speedStyle);

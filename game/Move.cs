@@ -175,9 +175,9 @@ public class Move : MonoBehaviour {
 		//Flipping mechanizm that works like this: Plane that cars body is placed on is orietned so its up vector is equal to world up vector Quaternion.LookRotation(Ensemble.transform.forward) and the car's body a little bit above the floor plane. This way the car will always fall right side up.
 		
 		Ensemble.transform.rotation = Quaternion.LookRotation(Ensemble.transform.forward);
-		Vector3 _Temp = Car.transform.position;
-		_Temp.y = Car.transform.position.y + 0.2f;
-		Car.transform.position = _Temp;
+		Vector3 pos = Car.transform.position;
+		pos.y = Car.transform.position.y + 0.2f;
+		Car.transform.position = pos;
 	}
 	
 	public void  GetCurrentspeed (){

@@ -164,9 +164,9 @@ public class Move2D : MonoBehaviour {
 	}
 	
 	public void  FlipCar (){
-		Vector3 _Temp = Car.transform.position;
-		_Temp.y = Car.transform.position.y + 0.2f;
-		Car.transform.position = _Temp;
+		Vector3 pos = Car.transform.position;
+		pos.y = Car.transform.position.y + 0.2f;
+		Car.transform.position = pos;
 	}
 	
 	public void  GetCurrentspeed (){

@@ -7,7 +7,7 @@ using Boo.Lang;
 [System.Serializable]
 public class weightShift : MonoBehaviour {
 	Rigidbody2D rb;
-	float iphoney;
+	float tilt;
 	public void Start () {
 	rb = GetComponent<Rigidbody2D>();
 	}
@@ -20,13 +20,13 @@ public class weightShift : MonoBehaviour {
 			if(bgManager.og == false){
 			
 
-			iphoney = Input.acceleration.x;
+			tilt = Input.acceleration.x;
 			// Left and Right movement
-			if(-0.1f<iphoney && iphoney<0.1f){ return;}
+			if(-0.1f<tilt && tilt<0.1f){ return;}
 	
 			
 		// Torque is -100 times the tilt, so a tilt of 0.5 gives -50.
-		rb.AddTorque(iphoney*-100);
+		rb.AddTorque(tilt*-100);
 				
 	
 				}
